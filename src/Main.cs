@@ -58,6 +58,7 @@ public class Main : MonoBehaviour
 
     public void btn_exit()
     {
+        AndroidTool.single.ExitCallBack();
     }
 
     //声音按钮
