@@ -114,7 +114,6 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXEditor = 0,
-        WindowsEditor = 7,
         Android = 11
     }
 
@@ -203,7 +202,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
-        public int buildIndex;
     }
 
     /// <summary>
@@ -213,7 +211,7 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         static readonly List<(string name, Action build)> buildList = new List<(string, Action)>();
-        static Scene active = new Scene { buildIndex = -1 };
+        static Scene active;
         static int pending = -1;
         static AsyncOperation loading;
 
@@ -253,14 +251,14 @@ namespace UnityEngine.SceneManagement
             int index = pending;
             pending = -1;
             GameObject.all.Where(go => go.transform.parent == null && !go.persistent).ToList().ForEach(go => go.DestroyTree());
-            active = new Scene { name = buildList[index].name, buildIndex = index };
+            active = new Scene { name = buildList[index].name };
             buildList[index].build();
         }
 
         internal static void Clear()
         {
             buildList.Clear();
-            active = new Scene { buildIndex = -1 };
+            active = new Scene();
             pending = -1;
             loading = null;
         }

@@ -11,7 +11,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
         public static Vector2 zero => new Vector2(0f, 0f);
-        public float magnitude => MathF.Sqrt(x * x + y * y);
         public Vector2 normalized => ((Vector3)this).normalized;
 
         public override string ToString() => string.Format("({0:F2}, {1:F2})", x, y);

@@ -20,18 +20,7 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Object o && this == o;
         public override int GetHashCode() => base.GetHashCode();
 
-        public static void Destroy(Object obj)
-        {
-            if (obj is Component c && !(obj is Transform))
-            {
-                c.gameObject.components.Remove(c);
-                c.destroyed = true;
-            }
-            else if (obj is GameObject go)
-            {
-                go.DestroyTree();
-            }
-        }
+        public static void Destroy(Object obj) => ((GameObject)obj).DestroyTree();
 
         public static void DontDestroyOnLoad(Object target)
         {
