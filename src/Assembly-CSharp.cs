@@ -607,6 +607,12 @@ public class UIManager : MonoBehaviour
 		SoundManager.Instance.StopSound();
 		SoundManager.Instance.PlaySound("Button");
 		Time.timeScale = 1f;
+		// As with Next, there is no level to skip to after the last one: back to Main.
+		if (Common.cur_lv >= Common.game_text.Length)
+		{
+			SceneManager.LoadScene("Main");
+			return;
+		}
 		Common.cur_lv++;
 		SceneManager.LoadScene("Game");
 	}

@@ -72,7 +72,7 @@ public class Plane : MonoBehaviour
         // The child at cur_AirPlane is the chosen model, so child order must match the plane list.
         transform.GetChild(Common.cur_AirPlane).gameObject.SetActive(true);
         GameController.Instance.InitGame();
-        cur_up_angle = plane.rotation.x;
+        cur_up_angle = Mathf.DeltaAngle(0, plane.eulerAngles.x);
         turn_angle = transform.localEulerAngles.y;
 
         //获取当前关卡记分点
@@ -98,14 +98,17 @@ public class Plane : MonoBehaviour
         switch (plane_state)
         {
             // Rolls forward on the ground until throttle lifts speed to 5, then switches to flying
-            // and starts the engine sound.
+            // and starts the engine sound if sound is on.
             case PLANE_STATE.STAY:
                 transform.Translate(0, 0, cur_forward_speed * Time.deltaTime);
                 if (cur_forward_speed >= 5)
                 {
                     plane_state = PLANE_STATE.FLY;
                     GetComponent<AudioSource>().clip = planesound;
-                    GetComponent<AudioSource>().PlayOneShot(planesound);
+                    if (Common.is_play_sound)
+                    {
+                        GetComponent<AudioSource>().PlayOneShot(planesound);
+                    }
                 }
                 break;
 

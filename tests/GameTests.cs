@@ -244,7 +244,7 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void LastLevelShowsNoNextAndNextReturnsToMain()
+    public void LastLevelShowsNoNextAndNextOrJumpReturnsToMain()
     {
         Play(10);
         for (int i = 0; i < 10; i++)
@@ -256,6 +256,9 @@ public class GameTests : IDisposable
         Assert.False(Shown("Btn_Next") || Save.Get_level_lock_data(10));
         Run("click UIManager.Btn_Next");
         Assert.Equal("Main", Scene);
+        Play(10);
+        Run("click UIManager.JumpLv");
+        Assert.Equal(("Main", 10), (Scene, Common.cur_lv));
     }
 
     [Fact]

@@ -143,15 +143,14 @@ namespace UnityEngine
         public static float Repeat(float t, float length) => t - MathF.Floor(t / length) * length;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
-        /// <summary>Like Lerp, but the way round the circle that is under 180 degrees.</summary>
-        public static float LerpAngle(float a, float b, float t)
+        /// <summary>The signed step from current to target, the way round under 180 degrees.</summary>
+        public static float DeltaAngle(float current, float target)
         {
-            float delta = Repeat(b - a, 360f);
-            if (delta > 180f)
-            {
-                delta -= 360f;
-            }
-            return a + delta * Clamp01(t);
+            float delta = Repeat(target - current, 360f);
+            return delta > 180f ? delta - 360f : delta;
         }
+
+        /// <summary>Like Lerp, but the way round the circle that is under 180 degrees.</summary>
+        public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
     }
 }
