@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public class ADManager : MonoBehaviour
 {
-    public static ADManager instacne;
+    public static ADManager instance;
 
     private void Awake()
     {
-        if (instacne == null)
+        if (instance == null)
         {
-            instacne = this;
+            instance = this;
 
             DontDestroyOnLoad(gameObject);
         }
@@ -34,8 +34,8 @@ public class ADManager : MonoBehaviour
     /// </summary>
     public void ShowReward(string str)
     {
-        SelectLv.instacne.UnlockLv();
-        SelectAirPlane.instacne.UnlockAirplane();
+        SelectLv.instance.UnlockLv();
+        SelectAirPlane.instance.UnlockAirplane();
     }
 
 

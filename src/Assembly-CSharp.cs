@@ -20,14 +20,14 @@ public class SelectAirPlane : MonoBehaviour
 
 	public GameObject Pan_Mode;
 
-	public static SelectAirPlane instacne;
+	public static SelectAirPlane instance;
 
 
 	private int index;
 
 	private void Start()
 	{
-		SelectAirPlane.instacne = this;
+		SelectAirPlane.instance = this;
 		this.index = Save.GetCur_Plane();
 		Common.cur_AirPlane = this.index;
 		this.AirPlanePar.GetChild(this.index).gameObject.SetActive(true);
@@ -165,11 +165,11 @@ public class SelectLv : MonoBehaviour
 
 	public Sprite Img_lock;
 
-	public static SelectLv instacne;
+	public static SelectLv instance;
 
 	private void Start()
 	{
-		SelectLv.instacne = this;
+		SelectLv.instance = this;
 		// Level 1 is always unlocked each time this screen opens.
 		Save.Set_level_lock_data(0, "true");
 		// The last child of the panel is never restyled.
