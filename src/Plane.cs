@@ -340,7 +340,7 @@ public class Plane : MonoBehaviour
     /// <summary>
     /// 开启下一个记分点
     /// </summary>
-    public void OpneNextScorePoint()
+    public void OpenNextScorePoint()
     {
 
         // The next point shown is found from how many remain; with 3 points, after the first pass
