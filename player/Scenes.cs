@@ -25,7 +25,7 @@ public static class Scenes
 
     static void Splash()
     {
-        Add<sphla>("sphla");
+        Add<Splash>("Splash");
         Add<GameController>("GameController");
         Add<ADManager>("ADManager");
     }

@@ -434,7 +434,7 @@ public class speedmeter : MonoBehaviour
 	}
 }
 
-public class sphla : UnityEngine.MonoBehaviour
+public class Splash : MonoBehaviour
 {
 	private void Start()
 	{
