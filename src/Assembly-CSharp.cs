@@ -105,7 +105,7 @@ public class SelectAirPlane : MonoBehaviour
 			{
 				MonoBehaviour.print("IosUnlockAirplane");
 				MonoBehaviour.print("调用激励视频");
-				AndroidTool.single.CallAdEvent(AndroidToolEnum.Plan, new AndroidTool.AdCallBack(this.UnlockAirplane));
+				AndroidTool.single.CallAdEvent(AndroidToolEnum.Plan, this.UnlockAirplane);
 			}
 		}
 		else
@@ -199,7 +199,7 @@ public class SelectLv : MonoBehaviour
 			if (Application.platform != RuntimePlatform.OSXEditor)
 			{
 				MonoBehaviour.print("调用激励视频");
-				AndroidTool.single.CallAdEvent(AndroidToolEnum.Level, new AndroidTool.AdCallBack(this.UnlockLv));
+				AndroidTool.single.CallAdEvent(AndroidToolEnum.Level, this.UnlockLv);
 			}
 		}
 		else
@@ -250,9 +250,9 @@ public class sign_pointer : MonoBehaviour
 			// next checkpoint.
 			this.Img_sign_pointer.localPosition = new Vector3(nextPassDir.x * 300f, nextPassDir.y * 300f, 0f);
 			// Atan2(x, y) measures the angle from the up axis and UI Z rotation runs
-			// counterclockwise, so it is negated; 57.29578 converts radians to degrees. Example:
+			// counterclockwise, so it is negated; Rad2Deg turns radians into degrees. Example:
 			// (1, 0) gives 90, so the arrow turns -90 and points right.
-			this.Img_sign_pointer.localEulerAngles = new Vector3(0f, 0f, -Mathf.Atan2(nextPassDir.x, nextPassDir.y) * 57.29578f);
+			this.Img_sign_pointer.localEulerAngles = new Vector3(0f, 0f, -Mathf.Atan2(nextPassDir.x, nextPassDir.y) * Mathf.Rad2Deg);
 			// Turns the whole indicator with the plane's yaw, so the arrow's placement above is
 			// relative to that turn.
 			base.transform.localEulerAngles = new Vector3(0f, 0f, Plane.Instance.transform.localEulerAngles.y);
@@ -395,12 +395,12 @@ public class speedmeter : MonoBehaviour
 	private void Awake()
 	{
 		speedmeter.instance = this;
-		this.oil_max_num = (float)Common.game_max_oil[Common.cur_lv - 1];
+		this.oil_max_num = Common.game_max_oil[Common.cur_lv - 1];
 		if (GameController.Instance.game_mode == GAME_MODE.GAME_LV)
 		{
 			// Starting fuel in level mode is the level maximum times the level's entry in
 			// game_oil.
-			this.oil_num = this.oil_max_num * (float)Common.game_oil[Common.cur_lv - 1];
+			this.oil_num = this.oil_max_num * Common.game_oil[Common.cur_lv - 1];
 		}
 		else
 		{
@@ -458,7 +458,7 @@ public class test : MonoBehaviour
 		Vector2 normalized = new Vector2(-(position.z - vector.z), -num).normalized;
 		MonoBehaviour.print(normalized);
 		this.C.localPosition = new Vector3(normalized.x * 300f, normalized.y * 300f, 0f);
-		this.C.localEulerAngles = new Vector3(0f, 0f, -Mathf.Atan2(normalized.x, normalized.y) * 57.29578f + 90f);
+		this.C.localEulerAngles = new Vector3(0f, 0f, -Mathf.Atan2(normalized.x, normalized.y) * Mathf.Rad2Deg + 90f);
 	}
 }
 
