@@ -631,8 +631,8 @@ public class UIManager : MonoBehaviour
 			this.Panel_GameOver.transform.GetComponent<Image>().sprite = this.Spr_Lose;
 			this.Btn_Next_GO.SetActive(false);
 		}
-		// Level 10 never offers a Next button, win or lose.
-		if (Common.cur_lv == 10)
+		// The last level never offers a Next button, win or lose.
+		if (Common.cur_lv == Common.game_text.Length)
 		{
 			this.Btn_Next_GO.SetActive(false);
 		}

@@ -70,9 +70,9 @@ public class GameController : MonoBehaviour
             //是否赢
             Common.is_win = true;
 
-            // Saves level cur_lv as won; level 10 writes nothing because there is no level 11 to
-            // open.
-            if (Common.cur_lv < 10)
+            // Saves level cur_lv as won; the last level writes nothing because there is no next
+            // level to open.
+            if (Common.cur_lv < Common.game_text.Length)
             {
                 Save.Set_level_lock_data(Common.cur_lv, "true");
             }
