@@ -296,22 +296,22 @@ public class SmoothFollowCSharp : MonoBehaviour
 		{
 			return;
 		}
-		float y = this.target.eulerAngles.y;
-		float num = this.target.position.y + this.height;
-		float y2 = base.transform.eulerAngles.y;
-		float y3 = base.transform.position.y;
+		float wantedRotationAngle = this.target.eulerAngles.y;
+		float wantedHeight = this.target.position.y + this.height;
+		float currentRotationAngle = base.transform.eulerAngles.y;
+		float currentHeight = base.transform.position.y;
 		// Only yaw and height are smoothed; horizontal position snaps to the target every frame.
 		// LerpAngle takes the short way across 0/360, so 350 to 10 moves through 0.
-		y2 = Mathf.LerpAngle(y2, y, this.rotationDamping * Time.deltaTime);
-		Quaternion quaternion = Quaternion.Euler(0f, y2, 0f);
+		currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, this.rotationDamping * Time.deltaTime);
+		Quaternion currentRotation = Quaternion.Euler(0f, currentRotationAngle, 0f);
 		// The step is a share of the remaining gap, e.g. heightDamping 2 at 60 fps closes about
 		// 3.3% per frame.
-		y3 = Mathf.Lerp(y3, num, this.heightDamping * Time.deltaTime);
+		currentHeight = Mathf.Lerp(currentHeight, wantedHeight, this.heightDamping * Time.deltaTime);
 		base.transform.position = this.target.position;
-		base.transform.position -= quaternion * Vector3.forward * this.distance;
+		base.transform.position -= currentRotation * Vector3.forward * this.distance;
 		// Overwrites the target's height with the smoothed height, so this must come after the
 		// offset is applied.
-		base.transform.position = new Vector3(base.transform.position.x, y3, base.transform.position.z);
+		base.transform.position = new Vector3(base.transform.position.x, currentHeight, base.transform.position.z);
 		base.transform.LookAt(this.target);
 	}
 
@@ -453,12 +453,12 @@ public class test : MonoBehaviour
 	private void Update()
 	{
 		Vector3 position = this.A.position;
-		Vector3 vector = Quaternion.AngleAxis(this.A.localEulerAngles.y, new Vector3(0f, 1f, 0f)) * base.transform.position;
-		float num = position.x - vector.x;
-		Vector2 normalized = new Vector2(-(position.z - vector.z), -num).normalized;
-		MonoBehaviour.print(normalized);
-		this.C.localPosition = new Vector3(normalized.x * 300f, normalized.y * 300f, 0f);
-		this.C.localEulerAngles = new Vector3(0f, 0f, -Mathf.Atan2(normalized.x, normalized.y) * Mathf.Rad2Deg + 90f);
+		Vector3 turned = Quaternion.AngleAxis(this.A.localEulerAngles.y, Vector3.up) * base.transform.position;
+		float x = position.x - turned.x;
+		Vector2 dir = new Vector2(-(position.z - turned.z), -x).normalized;
+		MonoBehaviour.print(dir);
+		this.C.localPosition = new Vector3(dir.x * 300f, dir.y * 300f, 0f);
+		this.C.localEulerAngles = new Vector3(0f, 0f, -Mathf.Atan2(dir.x, dir.y) * Mathf.Rad2Deg + 90f);
 	}
 }
 
