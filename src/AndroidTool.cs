@@ -36,39 +36,39 @@ public class AndroidTool : MonoBehaviour
     /// <summary>
     /// 观看视频广告
     /// </summary>
-    private static string gameVideo1 = "GameVideo1";
+    private static string rewardVideo = "GameVideo1";
     /// <summary>
     /// 插屏广告
     /// </summary>
-    private static string gameVideo2 = "ChaPing";
+    private static string interstitial = "ChaPing";
     /// <summary>
     /// 按钮插屏广告
     /// </summary>
-    private static string gameVideo3 = "BtnChaPing";
+    private static string buttonInterstitial = "BtnChaPing";
     /// <summary>
     /// 联系客服
     /// </summary>
-    private static string gameVideo4 = "KeFu";
+    private static string keFu = "KeFu";
     /// <summary>
     /// 更多精彩
     /// </summary>
-    private static string gameVideo5 = "MoreGame";
+    private static string moreGame = "MoreGame";
     /// <summary>
     /// 退出界面广告
     /// </summary>
-    private static string gameVideo6 = "U3DToAndroidExit";
+    private static string exitAd = "U3DToAndroidExit";
     /// <summary>
     /// 计时广告
     /// </summary>
-    private static string gameVideo7 = "TimerAD";
+    private static string timerAd = "TimerAD";
     /// <summary>
     ///删除广告
     /// </summary>
-    private static string gameVideo8 = "DeleteAllAD";
+    private static string deleteAllAd = "DeleteAllAD";
     /// <summary>
     ///隐私协议
     /// </summary>
-    private static string gameVideo9 = "YinSi";
+    private static string yinSi = "YinSi";
 
     private static string Version = "Version";
     // 委托 保存所有需要绑定的函数( 注意  ： Andriod中的广告播放分为  ： 1.播放前   2.播放中    3.播放错误   )
@@ -115,35 +115,34 @@ public class AndroidTool : MonoBehaviour
         // Replaces rather than adds to any callback already stored for this type, then asks the
         // activity to play the video with the type's integer as a string.
         actions[(int)type] = callBack;
-        Ad1Func(type);
+        ShowRewardVideo(type);
     }
     /// <summary>
     /// 带参数的广告
     /// </summary>
     /// <param name="i"></param>
-    private void Ad1Func(AndroidToolEnum i = AndroidToolEnum.None)
+    private void ShowRewardVideo(AndroidToolEnum i = AndroidToolEnum.None)
     {
-        int s = (int)i;
         Debug.Log(string.Format("视频广告{0}", i));
         // The enum is sent as its integer text, for example "3", and comes back unchanged through
         // AdSuccessCallBack.
-        jo.Call(gameVideo1, s.ToString());
+        jo.Call(rewardVideo, ((int)i).ToString());
     }
     /// <summary>
     /// 插屏广告
     /// </summary>
-    public void Ad2Func()
+    public void ShowInterstitial()
     {
         Debug.Log(string.Format("插屏广告"));
-        jo.Call(gameVideo2);
+        jo.Call(interstitial);
     }
     /// <summary>
     /// 按钮
     /// </summary>
-    public void Ad3Func()
+    public void ShowButtonInterstitial()
     {
         Debug.Log(string.Format("按钮插屏广告"));
-        jo.Call(gameVideo3);
+        jo.Call(buttonInterstitial);
     }
     /// <summary>
     /// 联系客服
@@ -151,7 +150,7 @@ public class AndroidTool : MonoBehaviour
     public void KeFu()
     {
         Debug.Log("联系客服");
-        jo.Call(gameVideo4);
+        jo.Call(keFu);
     }
     /// <summary>
     /// 更多精彩
@@ -159,7 +158,7 @@ public class AndroidTool : MonoBehaviour
     public void MoreGame()
     {
         Debug.Log("更多精彩");
-        jo.Call(gameVideo5);
+        jo.Call(moreGame);
     }
     /// <summary>
     /// 隐私协议
@@ -167,7 +166,7 @@ public class AndroidTool : MonoBehaviour
     public void YinSi()
     {
         Debug.Log("隐私协议");
-        jo.Call(gameVideo9);
+        jo.Call(yinSi);
     }
     /// <summary>
     /// 退出界面广告 （显示广告）
@@ -175,7 +174,7 @@ public class AndroidTool : MonoBehaviour
     public void ExitCallBack()
     {
         Debug.Log(string.Format("退出广告"));
-        jo.Call(gameVideo6);
+        jo.Call(exitAd);
     }
     /// <summary>
     /// 计时广告 （显示广告）
@@ -183,7 +182,7 @@ public class AndroidTool : MonoBehaviour
     public void TimerAD()
     {
         Debug.Log(string.Format("计时广告"));
-        jo.Call(gameVideo7);
+        jo.Call(timerAd);
     }
     /// <summary>
     /// 删除广告
@@ -191,7 +190,7 @@ public class AndroidTool : MonoBehaviour
     public void DeleteAllAD()
     {
         Debug.Log(string.Format("删除广告"));
-        jo.Call(gameVideo8);
+        jo.Call(deleteAllAd);
     }
     /// <summary>
     /// 统一的回调函数名字

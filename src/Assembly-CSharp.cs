@@ -137,7 +137,7 @@ public class SelectAirPlane : MonoBehaviour
 		// Set before loading so scripts in the next scene read the level mode.
 		GameController.Instance.game_mode = GAME_MODE.GAME_LV;
 		SceneManager.LoadScene("SelectLv");
-		AndroidTool.single.Ad2Func();
+		AndroidTool.single.ShowInterstitial();
 	}
 
 	public void Btn_Freedom()
@@ -154,7 +154,7 @@ public class SelectAirPlane : MonoBehaviour
 
 	public void Btn_OpenMode()
 	{
-		AndroidTool.single.Ad2Func();
+		AndroidTool.single.ShowInterstitial();
 		this.Pan_Mode.SetActive(true);
 	}
 }
@@ -517,7 +517,7 @@ public class UIManager : MonoBehaviour
 		if (Application.platform != RuntimePlatform.OSXEditor)
 		{
 			MonoBehaviour.print("IosBtn_Pause");
-			AndroidTool.single.Ad2Func();
+			AndroidTool.single.ShowInterstitial();
 		}
 		SoundManager.Instance.PlaySound("Button");
 		// timeScale is global and outlives scene loads, so every path that leaves the pause or

@@ -51,7 +51,7 @@ public class GameController : MonoBehaviour
             if (Application.platform != RuntimePlatform.OSXEditor)
             {
                 print("IosGameWin");
-                AndroidTool.single.Ad2Func();
+                AndroidTool.single.ShowInterstitial();
             }
 
             //音乐
@@ -89,7 +89,7 @@ public class GameController : MonoBehaviour
             if (Application.platform != RuntimePlatform.OSXEditor)
             {
                 print("IosGameLose");
-                AndroidTool.single.Ad2Func();
+                AndroidTool.single.ShowInterstitial();
             }
 
             SoundManager.Instance.StopSound();

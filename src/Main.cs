@@ -38,7 +38,7 @@ public class Main : MonoBehaviour
     {
         Debug.Log("开始游戏");
         async.allowSceneActivation = true;
-        AndroidTool.single.Ad2Func();
+        AndroidTool.single.ShowInterstitial();
     }
     /// <summary>
     /// 点击事件  更多小游戏

@@ -328,8 +328,8 @@ public class GameTests : IDisposable
     {
         AndroidTool tool = AndroidTool.single;
         AndroidJavaObject.calls.Clear();
-        tool.Ad2Func();
-        tool.Ad3Func();
+        tool.ShowInterstitial();
+        tool.ShowButtonInterstitial();
         tool.KeFu();
         tool.MoreGame();
         tool.YinSi();
