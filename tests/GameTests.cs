@@ -1,5 +1,5 @@
-// One short test for each job in shared/jobs.md, driven through the player's scenes and the entry
-// points its commands use, then the rules those jobs rest on. The engine's state is static: the tests
+// One short test for each thing the game does, driven through the player's scenes and the entry
+// points its commands use, then the rules those rest on. The engine's state is static: the tests
 // run one at a time, each from a fresh start with its own PlayerPrefs file.
 using System;
 using System.IO;
