@@ -70,8 +70,8 @@ public class GameController : MonoBehaviour
             //是否赢
             Common.is_win = true;
 
-            // Saves level cur_lv as won; the last level writes nothing because there is no next
-            // level to open.
+            // Unlocks the next level (slot cur_lv is level cur_lv + 1); the last level writes
+            // nothing because there is no next level to open.
             if (Common.cur_lv < Common.game_text.Length)
             {
                 Save.Set_level_lock_data(Common.cur_lv, "true");
